@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class DragAndDropSurface : MonoBehaviour {
+
+	public bool rotatePlacedObject = false;
+}

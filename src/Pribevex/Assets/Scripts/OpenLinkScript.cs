@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class OpenLinkScript : MonoBehaviour {
+
+	public string link;
+
+	public void openLink(){
+				Application.OpenURL (link);
+		}
+
+}
