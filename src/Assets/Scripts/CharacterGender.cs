@@ -1,0 +1,8 @@
+/// <summary>
+/// Description: A customer's gender, which picks the voices.
+/// </summary>
+public enum CharacterGender
+{
+	Male,
+	Female
+}
