@@ -326,6 +326,7 @@ public class GameManager : MonoBehaviour {
 	void OnDisable(){
 		StoreEvents.OnGoodBalanceChanged -= onGoodBalanceChanged;
 		StoreEvents.OnCurrencyBalanceChanged -= onCurrencyBalanceChanged;
+		ConsoliAds.onRewardedVideoAdShownEvent -= rewardOnRewardedVideo;
 	}
 	public void onCurrencyBalanceChanged(VirtualCurrency virtualCurrency, int balance, int amountAdded) {
 		updateBuffs ();
@@ -377,11 +378,11 @@ public class GameManager : MonoBehaviour {
 		Debug.Log ("on sound pressed");
 		isSoundOff = !isSoundOff;
 		if (isSoundOff) {
-			PlayerPrefs.SetString ("sound", isSoundOff.ToString ());
+			PlayerPrefs.SetString ("sound", (!isSoundOff).ToString ());
 			AudioListener.volume = 0;
 			soundSprite.normalSprite = "sound-hover-01";
 		} else {
-			PlayerPrefs.SetString ("sound", isSoundOff.ToString ());
+			PlayerPrefs.SetString ("sound", (!isSoundOff).ToString ());
 			AudioListener.volume = 1;
 			soundSprite.normalSprite = "sound-01";
 		}
@@ -394,11 +395,11 @@ public class GameManager : MonoBehaviour {
 		Debug.Log ("on music pressed");
 		isMusicOff = !isMusicOff;
 		if (isMusicOff) {
-			PlayerPrefs.SetString ("music", isMusicOff.ToString ());
+			PlayerPrefs.SetString ("music", (!isMusicOff).ToString ());
 			musicAudioSource.enabled = false;
 			musicSprite.normalSprite = "music-hover-01";
 		} else {
-			PlayerPrefs.SetString ("music", isMusicOff.ToString ());
+			PlayerPrefs.SetString ("music", (!isMusicOff).ToString ());
 			musicAudioSource.enabled = true;
 			musicSprite.normalSprite = "music-01";
 		}
@@ -1927,7 +1928,7 @@ public	void UpdateCoinsToLabel(){
 			purchasePlateLabel.text = "Do You Want To Unlock One Plate For "+Assets.PLATE5.PurchaseType.GetPrice()+" Coins ?";
 			plateID = Assets.PLATE5_ITEM_ID;
 		}else if(StoreInventory.GetItemBalance(Assets.PLATE6_ITEM_ID) == 0) {
-			purchasePlateLabel.text = "Do You Want To Unlock One Plate For "+Assets.PLATE5.PurchaseType.GetPrice()+" Coins ?";
+			purchasePlateLabel.text = "Do You Want To Unlock One Plate For "+Assets.PLATE6.PurchaseType.GetPrice()+" Coins ?";
 			plateID = Assets.PLATE6_ITEM_ID;
 		}
 		purchasePlatePanel.SetActive(true);
