@@ -157,6 +157,7 @@ static class Scenes
 		{
 			gm.cookingPans[i] = Add<CookingPanScript>("Pan" + (i + 1));
 			gm.cookingPans[i].panID = pans[i];
+			gm.cookingPans[i].isEmpty = true;
 			gm.cookingPans[i].lockedTexture = Obj("lockedTexture", gm.cookingPans[i].transform);
 			Fill(gm.cookingPans[i]);
 		}
