@@ -151,7 +151,14 @@ static class Scenes
 		gm.platePrefab = Dish<PlateScript, DragAndDropItemPlate>(prefabs, "Plate", Tags.Plate, OrderTypeEnum.CookedPlate);
 		gm.panCakeBasePrefab = Dish<PanCakeScript, DragAndDropItemPanCake>(prefabs, "PanCake", Tags.PanCake, OrderTypeEnum.PanCake);
 
-		Fill(Add<GuiAnimScript>("GuiAnimScript"));
+		GuiAnimScript gui = Add<GuiAnimScript>("GuiAnimScript");
+		Fill(gui);
+		// the buff buttons, whose clicks pass themselves to GameManager: NGUI buttons with their sprite
+		foreach (GEAnimNGUI button in new[] { gui.trashBtn, gui.autoStopBtn, gui.happinessBuff, gui.clownBuff })
+		{
+			button.gameObject.AddComponent<UIButton>();
+			button.gameObject.AddComponent<UISprite>();
+		}
 		string[] pans = { Assets.PAN1_ITEM_ID, Assets.PAN2_ITEM_ID, Assets.PAN3_ITEM_ID, Assets.PAN4_ITEM_ID, Assets.PAN5_ITEM_ID, Assets.PAN6_ITEM_ID };
 		for (int i = 0; i < pans.Length; i++)
 		{
