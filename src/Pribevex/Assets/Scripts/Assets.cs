@@ -3,6 +3,7 @@ using Soomla.Store;
 /// <summary>
 /// Description: The store's catalog. Coins are the currency; pans, plates and buffs are bought with coins
 /// (the first pan and plate are given, not sold); the starter package, no-ads and the coin packs with money.
+/// The starter package's 1500 coins buy any next pan and plate.
 /// </summary>
 public class Assets : IStoreAssets
 {
@@ -39,17 +40,17 @@ public class Assets : IStoreAssets
 
 	public static VirtualGood PAN1 = withCoins ("Pan 1", "The first stove", PAN1_ITEM_ID, 0);
 	public static VirtualGood PAN2 = withCoins ("Pan 2", "One more stove", PAN2_ITEM_ID, 500);
-	public static VirtualGood PAN3 = withCoins ("Pan 3", "One more stove", PAN3_ITEM_ID, 1000);
-	public static VirtualGood PAN4 = withCoins ("Pan 4", "One more stove", PAN4_ITEM_ID, 1500);
-	public static VirtualGood PAN5 = withCoins ("Pan 5", "One more stove", PAN5_ITEM_ID, 2000);
-	public static VirtualGood PAN6 = withCoins ("Pan 6", "One more stove", PAN6_ITEM_ID, 2500);
+	public static VirtualGood PAN3 = withCoins ("Pan 3", "One more stove", PAN3_ITEM_ID, 550);
+	public static VirtualGood PAN4 = withCoins ("Pan 4", "One more stove", PAN4_ITEM_ID, 600);
+	public static VirtualGood PAN5 = withCoins ("Pan 5", "One more stove", PAN5_ITEM_ID, 650);
+	public static VirtualGood PAN6 = withCoins ("Pan 6", "One more stove", PAN6_ITEM_ID, 700);
 
 	public static VirtualGood PLATE1 = withCoins ("Plate 1", "The first plate", PLATE1_ITEM_ID, 0);
 	public static VirtualGood PLATE2 = withCoins ("Plate 2", "One more plate", PLATE2_ITEM_ID, 500);
-	public static VirtualGood PLATE3 = withCoins ("Plate 3", "One more plate", PLATE3_ITEM_ID, 1000);
-	public static VirtualGood PLATE4 = withCoins ("Plate 4", "One more plate", PLATE4_ITEM_ID, 1500);
-	public static VirtualGood PLATE5 = withCoins ("Plate 5", "One more plate", PLATE5_ITEM_ID, 2000);
-	public static VirtualGood PLATE6 = withCoins ("Plate 6", "One more plate", PLATE6_ITEM_ID, 2500);
+	public static VirtualGood PLATE3 = withCoins ("Plate 3", "One more plate", PLATE3_ITEM_ID, 550);
+	public static VirtualGood PLATE4 = withCoins ("Plate 4", "One more plate", PLATE4_ITEM_ID, 600);
+	public static VirtualGood PLATE5 = withCoins ("Plate 5", "One more plate", PLATE5_ITEM_ID, 650);
+	public static VirtualGood PLATE6 = withCoins ("Plate 6", "One more plate", PLATE6_ITEM_ID, 700);
 
 	public static VirtualGood AUTO_TRASH = withCoins ("Auto Trash", "Burnt food goes to the trash by itself", AUTO_TRASH_ID, 100);
 	public static VirtualGood AUTO_SHUTDOWN = withCoins ("Auto Shutdown", "The stoves stop before the food burns", AUTO_SHUTDOWN_ID, 100);
