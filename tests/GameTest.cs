@@ -41,6 +41,16 @@ public abstract class GameTest : IDisposable
 		return output.ToString().Substring(start);
 	}
 
+	// MainGame at that level (or endless) with every tutorial done, as in ordinary play
+	protected static void Play(int level = 1, int seed = 0, bool endless = false)
+	{
+		foreach (string done in new[] { "tut1complete", "tut2complete", "tut3complete", "tut4acomplete", "tut4bcomplete", "cookingtut", "pancaketut" })
+			PlayerPrefs.SetInt(done, 1);
+		PlayerPrefs.SetInt("levelno", level);
+		PlayerPrefs.SetInt("EndlessModeGame", endless ? 1 : 0);
+		Host.Launch("MainGame", seed);
+	}
+
 	protected string Printed { get { return output.ToString(); } }
 
 	protected static T Get<T>(string path) where T : Component
