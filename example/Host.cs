@@ -76,7 +76,7 @@ public static class Host
 		}
 	}
 
-	public static void Wait(float seconds)
+	static void Wait(float seconds)
 	{
 		for (int i = (int)Math.Round(seconds / FrameTime); i > 0; i--) Engine.Frame(FrameTime);
 	}

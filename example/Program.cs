@@ -10,6 +10,10 @@ static class Program
 	{
 		Host.Launch(args.Length > 0 ? args[0] : "MainMenu", args.Length > 1 ? int.Parse(args[1]) : 0);
 		string line;
-		while ((line = Console.ReadLine()) != null) Host.Run(line);
+		while ((line = Console.ReadLine()) != null)
+		{
+			try { Host.Run(line); }
+			catch (Exception e) { Console.WriteLine("Can't do \"" + line + "\": " + e.Message); }
+		}
 	}
 }

@@ -31,7 +31,7 @@ public class UICamera : MonoBehaviour
 		if (!item.activeInHierarchy || c != null && !c.enabled) return false;
 		currentTouch = new MouseOrTouch { pressed = item, dragged = item };
 		surface = over;
-		lastHit = new RaycastHit { point = over.transform.position, normal = new Vector3(0f, 0f, -1f) };
+		lastHit = new RaycastHit { normal = new Vector3(0f, 0f, -1f) };
 		item.SendMessage("OnPress", true);
 		currentTouch.dragged.SendMessage("OnDragStart");
 		currentTouch.dragged.SendMessage("OnDrag", new Vector2(0f, 1f));

@@ -39,11 +39,7 @@ namespace Soomla.Store
 
 		public override string ToString()
 		{
-			if (value != null) return Convert.ToString(value, CultureInfo.InvariantCulture);
-			List<string> parts = new List<string>();
-			foreach (KeyValuePair<string, JSONObject> f in fields)
-				parts.Add("\"" + f.Key + "\":" + (f.Value.value is string ? "\"" + f.Value + "\"" : f.Value.ToString()));
-			return "{" + string.Join(",", parts) + "}";
+			return Convert.ToString(value, CultureInfo.InvariantCulture);
 		}
 	}
 
@@ -65,7 +61,6 @@ namespace Soomla.Store
 			JSONObject json = new JSONObject();
 			json.AddField("itemId", ItemId);
 			json.AddField("name", Name);
-			json.AddField("description", Description);
 			return json;
 		}
 	}

@@ -36,7 +36,7 @@ namespace UnityEngine
 		static readonly Dictionary<string, MethodInfo> methods = new Dictionary<string, MethodInfo>();
 		static int deferred;
 		internal static string levelToLoad;
-		public static int frameCount { get; private set; }
+		internal static int frameCount;
 
 		// the host's scenes: the builder of the scene of that name, or null when the build has no such scene
 		public static Func<string, Action> scenes;
@@ -90,12 +90,10 @@ namespace UnityEngine
 		// a new launch: every object gone, the clock back to zero
 		public static void Reset()
 		{
-			foreach (GameObject go in objects.ToArray())
-				if (go.transform.parent == null) DestroyNow(go);
+			DestroyScene();
 			objects.Clear();
 			behaviours.Clear();
 			invocations.Clear();
-			doomed.Clear();
 			levelToLoad = null;
 			frameCount = 0;
 			Time.Reset();
@@ -111,10 +109,15 @@ namespace UnityEngine
 				Debug.Log("Scene '" + level + "' couldn't be loaded: it is not in this build");
 				return;
 			}
+			DestroyScene();
+			Build(build);
+		}
+
+		static void DestroyScene()
+		{
 			foreach (GameObject go in objects.ToArray())
 				if (go.transform.parent == null) DestroyNow(go);
 			doomed.Clear();
-			Build(build);
 		}
 
 		internal static void Sync(GameObject go)
@@ -317,7 +320,7 @@ namespace UnityEngine
 		{
 			for (Type t = from.GetType(); t != typeof(Component); t = t.BaseType)
 				foreach (FieldInfo f in t.GetFields(Declared))
-					if (f.IsPublic && !f.IsNotSerialized || f.IsDefined(typeof(SerializeField), false))
+					if (f.IsPublic || f.IsDefined(typeof(SerializeField), false))
 						f.SetValue(to, Remap(f.GetValue(from), map));
 		}
 

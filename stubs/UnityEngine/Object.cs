@@ -112,11 +112,6 @@ namespace UnityEngine
 		{
 			Engine.SendMessage(this, methodName, value);
 		}
-
-		public static GameObject Find(string name)
-		{
-			return Engine.objects.Find(go => go.name == name && go.activeInHierarchy);
-		}
 	}
 
 	public class Component : Object

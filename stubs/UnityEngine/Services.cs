@@ -44,11 +44,6 @@ namespace UnityEngine
 		{
 			return max <= min ? min : generator.Next(min, max);
 		}
-
-		public static float Range(float min, float max)
-		{
-			return min + (float)generator.NextDouble() * (max - min);
-		}
 	}
 
 	public static class Debug
@@ -115,7 +110,7 @@ namespace UnityEngine
 		}
 	}
 
-	public enum KeyCode { None = 0, Backspace = 8, Return = 13, Escape = 27, Space = 32 }
+	public enum KeyCode { None = 0, Escape = 27 }
 
 	public static class Input
 	{
