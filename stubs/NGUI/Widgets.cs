@@ -83,20 +83,10 @@ public class UIGrid : MonoBehaviour
 	}
 }
 
-// lays its active children out in a column
+// no scene here holds a table: a dragged item only finds none above it
 public class UITable : MonoBehaviour
 {
-	public float cellHeight = 100f;
 	public bool repositionNow;
-
-	void Update()
-	{
-		if (!repositionNow) return;
-		repositionNow = false;
-		int i = 0;
-		foreach (Transform child in transform)
-			if (child.gameObject.activeSelf) child.localPosition = new Vector3(0f, -cellHeight * i++, 0f);
-	}
 }
 
 public class UIRoot : MonoBehaviour { }

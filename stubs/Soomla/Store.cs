@@ -140,9 +140,14 @@ namespace Soomla.Store
 			return json;
 		}
 
+		internal bool Affordable()
+		{
+			return StoreInventory.GetItemBalance(TargetItemId) >= Amount;
+		}
+
 		internal override void Buy(PurchasableVirtualItem item)
 		{
-			if (StoreInventory.GetItemBalance(TargetItemId) < Amount)
+			if (!Affordable())
 				throw new InvalidOperationException("Not enough " + TargetItemId + " to buy " + item.ItemId);
 			StoreInventory.TakeItem(TargetItemId, Amount);
 			StoreInventory.Purchased(item);
@@ -269,7 +274,7 @@ namespace Soomla.Store
 		public static bool CanAfford(string itemId)
 		{
 			PurchaseWithVirtualItem price = ((PurchasableVirtualItem)StoreInfo.GetItemByItemId(itemId)).PurchaseType as PurchaseWithVirtualItem;
-			return price == null || GetItemBalance(price.TargetItemId) >= price.Amount;
+			return price == null || price.Affordable();
 		}
 
 		public static void BuyItem(string itemId)
