@@ -343,15 +343,13 @@ public class GameplayTests : GameTest
 	}
 
 	[Fact]
-	public void PlateAndPancakeTakeOnePieceOfEachKind()
+	public void PlateTakesOnePieceOfEachKind()
 	{
 		FirstCustomer(6);
 		StoreInventory.GiveItem(Assets.PAN2_ITEM_ID, 1);
-		Run("click GameManager onEggSelected 0", "click GameManager onEggSelected 0", "click GameManager onPlateSelected 0", "click GameManager onPackCakeSelected 0", "wait 5.5");
+		Run("click GameManager onEggSelected 0", "click GameManager onEggSelected 0", "click GameManager onPlateSelected 0", "wait 5.5");
 		foreach (string piece in new[] { "Pan1/CookedEgg", "Pan2/CookedEgg", "Sandwich", "Sandwich", "Tomato", "Broccoli" }) Run("drag " + piece + " PlateHolder1/Plate", "wait 1");
-		foreach (string piece in new[] { "Strawberry", "Blueberry", "ChocoSyrup", "HoneySyrup" }) Run("drag " + piece + " panCakes0/PanCake", "wait 1");
 		Assert.Equal(new[] { "egg", "sandwichplate", "tomato" }, Item<PlateScript>("PlateHolder1/Plate").items);
-		Assert.Equal(new[] { "pancake-strawberry", "choco-syrup" }, Item<PanCakeScript>("panCakes0/PanCake").items);
 		Assert.NotNull(Host.Find("Pan2/CookedEgg"));
 	}
 

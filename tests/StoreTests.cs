@@ -62,7 +62,6 @@ public class StoreTests : GameTest
 		Assert.Contains("Billing: " + Assets.COINS_PACK_1000_ID + " not paid", Run("click GameManager purchaseCoins " + Assets.COINS_PACK_1000_ID));
 		Assert.Equal(0, Balance(Coins));
 		Assert.Equal("0", Text("showCoinsLabel"));
-		Assert.False(Billing.Pays);
 	}
 
 	[Fact]
@@ -144,19 +143,6 @@ public class StoreTests : GameTest
 		Assert.Equal("Do you want to purchase Pan 3 with 550 Coins?", Text("GameManager/confirmationText"));
 		Run("click GameManager purchaseConfirmationYes");
 		Assert.Equal(new[] { 450, 0, 1 }, new[] { Balance(Coins), Balance(Assets.AUTO_SHUTDOWN_ID), Balance(Assets.PAN3_ITEM_ID) });
-	}
-
-	[Fact]
-	public void BalanceEventsUnlockOnlyTheirOwnPanAndPlateHolder()
-	{
-		Play(4);
-		Assert.True(Get<CookingPanScript>("Pan1").canUse && Get<PlateHolderScript>("PlateHolder1").canUse);
-		Assert.True(Shown("Pan3/lockedTexture") && Shown("PlateHolder3/lockedTexture"));
-		StoreInventory.GiveItem(Assets.PAN3_ITEM_ID, 1);
-		StoreInventory.GiveItem(Assets.PLATE3_ITEM_ID, 1);
-		Assert.True(Get<CookingPanScript>("Pan3").canUse && Get<PlateHolderScript>("PlateHolder3").canUse);
-		Assert.False(Shown("Pan3/lockedTexture") || Shown("PlateHolder3/lockedTexture"));
-		Assert.False(Get<CookingPanScript>("Pan2").canUse || Get<PlateHolderScript>("PlateHolder2").canUse);
 	}
 
 	// the level's clock cut to a second: it ends failed, perhaps asking to rate

@@ -15,14 +15,13 @@ public abstract class UITweener : MonoBehaviour
 	public Style style = Style.Once;
 	public AnimationCurve animationCurve = new AnimationCurve(new Keyframe(0f, 0f), new Keyframe(1f, 1f));
 	public float duration = 1f;
-	public bool ignoreTimeScale = true;
 	public List<EventDelegate> onFinished = new List<EventDelegate>();
 	[SerializeField] float mFactor;
 	[SerializeField] float mDirection = 1f;
 
 	void Update()
 	{
-		float delta = ignoreTimeScale ? RealTime.deltaTime : Time.deltaTime;
+		float delta = RealTime.deltaTime;
 		mFactor += duration > 0f ? mDirection * delta / duration : mDirection;
 		bool finished = false;
 		if (style == Style.Loop)

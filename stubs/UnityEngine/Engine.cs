@@ -195,14 +195,14 @@ namespace UnityEngine
 			catch (Exception e) { Debug.LogException(e); }
 		}
 
-		internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine, string method)
+		internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)
 		{
 			if (!owner.gameObject.activeInHierarchy)
 			{
 				Debug.Log("Coroutine couldn't be started because the game object '" + owner.name + "' is inactive!");
 				return null;
 			}
-			Coroutine c = new Coroutine(owner, routine, method);
+			Coroutine c = new Coroutine(owner, routine);
 			owner.routines.Add(c);
 			Step(c);
 			return c;

@@ -126,11 +126,6 @@ namespace UnityEngine
 		{
 			return owner.GetComponent<T>();
 		}
-
-		public void SendMessage(string methodName, object value = null)
-		{
-			owner.SendMessage(methodName, value);
-		}
 	}
 
 	// position is the parent's position plus localPosition; setting parent keeps the world position
@@ -197,22 +192,17 @@ namespace UnityEngine
 
 		public Coroutine StartCoroutine(IEnumerator routine)
 		{
-			return Engine.StartCoroutine(this, routine, null);
+			return Engine.StartCoroutine(this, routine);
 		}
 
 		public Coroutine StartCoroutine(string methodName)
 		{
-			return Engine.StartCoroutine(this, (IEnumerator)Engine.Call(this, methodName), methodName);
+			return Engine.StartCoroutine(this, (IEnumerator)Engine.Call(this, methodName));
 		}
 
 		public void StopCoroutine(IEnumerator routine)
 		{
 			Stop(c => c.routine == routine);
-		}
-
-		public void StopCoroutine(string methodName)
-		{
-			Stop(c => c.method == methodName);
 		}
 
 		public void StopAllCoroutines()
@@ -235,11 +225,6 @@ namespace UnityEngine
 		public void InvokeRepeating(string methodName, float time, float repeatRate)
 		{
 			Engine.invocations.Add(new Engine.Invocation(this, methodName, Time.now + time, repeatRate));
-		}
-
-		public void CancelInvoke()
-		{
-			Engine.invocations.RemoveAll(i => i.target == this);
 		}
 
 		public void CancelInvoke(string methodName)

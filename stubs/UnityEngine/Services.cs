@@ -10,7 +10,6 @@ namespace UnityEngine
 		internal static double now;
 		public static float timeScale = 1f;
 		public static float time { get { return (float)now; } }
-		public static float deltaTime { get; private set; }
 		public static float unscaledDeltaTime { get; private set; }
 		public static float realtimeSinceStartup { get; private set; }
 
@@ -18,15 +17,14 @@ namespace UnityEngine
 		{
 			realtimeSinceStartup += dt;
 			unscaledDeltaTime = dt;
-			deltaTime = dt * timeScale;
-			now += deltaTime;
+			now += dt * timeScale;
 		}
 
 		internal static void Reset()
 		{
 			now = 0;
 			timeScale = 1f;
-			realtimeSinceStartup = deltaTime = unscaledDeltaTime = 0f;
+			realtimeSinceStartup = unscaledDeltaTime = 0f;
 		}
 	}
 
@@ -110,7 +108,7 @@ namespace UnityEngine
 		}
 	}
 
-	public enum KeyCode { None = 0, Escape = 27 }
+	public enum KeyCode { Escape = 27 }
 
 	public static class Input
 	{
@@ -177,17 +175,15 @@ namespace UnityEngine
 	{
 		internal readonly MonoBehaviour owner;
 		internal readonly System.Collections.IEnumerator routine;
-		internal readonly string method;
 		internal bool done;
 		internal object wait;
 		internal double until;
 		internal int frame;
 
-		internal Coroutine(MonoBehaviour owner, System.Collections.IEnumerator routine, string method)
+		internal Coroutine(MonoBehaviour owner, System.Collections.IEnumerator routine)
 		{
 			this.owner = owner;
 			this.routine = routine;
-			this.method = method;
 		}
 	}
 }
