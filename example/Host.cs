@@ -43,6 +43,11 @@ public static class Host
 		switch (words.Length > 1 ? command : "")
 		{
 		case "click":
+			if (!target.GetComponents<MonoBehaviour>().Any(c => c.GetType().GetMethods().Any(m => m.Name == words[2])))
+			{
+				Console.WriteLine("No button calls " + words[2] + " on " + target.name + ": a button calls a public method");
+				break;
+			}
 			object arg = words.Length < 4 ? null : Argument(words[3]);
 			Engine.Frame(FrameTime, () => target.SendMessage(words[2], arg));
 			break;

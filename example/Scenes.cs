@@ -159,6 +159,9 @@ static class Scenes
 			button.gameObject.AddComponent<UIButton>();
 			button.gameObject.AddComponent<UISprite>();
 		}
+		// the win panel's fade rests until a level is won; when it ends, its On Finished shows the total coins
+		gui.levelCompletebackground.enabled = false;
+		EventDelegate.Add(gui.levelCompletebackground.onFinished, gm.UpdateCoinsToLabel);
 		string[] pans = { Assets.PAN1_ITEM_ID, Assets.PAN2_ITEM_ID, Assets.PAN3_ITEM_ID, Assets.PAN4_ITEM_ID, Assets.PAN5_ITEM_ID, Assets.PAN6_ITEM_ID };
 		for (int i = 0; i < pans.Length; i++)
 		{

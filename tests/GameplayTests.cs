@@ -173,14 +173,16 @@ public class GameplayTests : GameTest
 		Assert.Equal(new[] { "egg", "bacon-plate", "tomato" }, plate.items);
 		Assert.True(GM.cookingPans[0].isEmpty && GM.cookingPans[1].isEmpty);
 		Assert.False(GM.plateHolder[0].canUse);
-		Run("click GameManager onEggSelected 0", "wait 10.5", "drag Pan1/CookedEgg PlateHolder1/Plate");
+		Run("click GameManager onEggSelected 0", "click GameManager onBaconSelected 0", "wait 10.5", "drag Pan1/CookedEgg PlateHolder1/Plate");
 		Assert.Equal("invalidMovementClip", Sound());
 		Run("drag Broccoli TrashCan");
 		Assert.Equal("invalidMovementClip", Sound());
-		Run("wait 2");
+		Run("drag Pan2/Bacon PlateHolder1/Plate", "wait 2");
 		Assert.Equal(3, plate.items.Count);
 		Assert.NotNull(Host.Find("Pan1/CookedEgg"));
 		Assert.Single(Host.Find("Stations").transform.Cast<Transform>(), t => t.name == "Broccoli");
+		Run("drag Pan2/Bacon TrashCan", "wait 1");
+		Assert.True(Host.Find("Pan2/Bacon") == null && GM.cookingPans[1].isEmpty);
 	}
 
 	[Fact]
@@ -240,6 +242,7 @@ public class GameplayTests : GameTest
 		Assert.Equal(0f, Time.timeScale);
 		Assert.Equal(new[] { "7", "7", "0", "1", "3" }, new[] { Text("levelCompleteEarnings"), Text("levelCompleteHappyLabel"), Text("levelCompleteSadLabel"), Text("levelCompleteLabel"), Text("bonusLabel") });
 		Assert.Equal(10, Balance(Assets.COINS_ITEM_ID));
+		Assert.True(Shown("GameManager/levelCompleteTotalEarnings") && Text("levelCompleteTotalEarnings") == "10");
 		Assert.Equal(new[] { 1, 2, 3, 7, 10 }, new[] { "2completed", "1completed", "1stars", PlayerPrefsTags.ordersServed, PlayerPrefsTags.coinsEarned }.Select(k => PlayerPrefs.GetInt(k)));
 		Assert.Equal("season1", PlayerPrefs.GetString("season"));
 		Assert.True(In("GuiAnimScript/star3"));
@@ -436,16 +439,15 @@ public class GameplayTests : GameTest
 	[Fact]
 	public void EndlessFailsAtThreeSadCustomers()
 	{
-		// fails on the first commit: callBackCustomer reads the sad count before the third sad face reaches its label
+		// a customer leaving checks the label, which the sad face raises when it arrives: once it reads 3, the next one to leave ends the game
 		FirstCustomer(1, 1, true);
-		for (int i = 0; i < 120 && Text("SadCustomersLabel") != "3"; i++)
+		for (int i = 0; i < 120 && !Shown("GameManager/failPanel"); i++)
 		{
 			foreach (GameObject c in GM.customersOnTable) c.GetComponent<CharacterScript>().waitingBar.value = 0;
-			Run("wait 1");
+			Run("wait 0.5");
+			Assert.False(Shown("GameManager/failPanel") && Text("SadCustomersLabel") != "3");
 		}
-		Run("wait 1");
-		Assert.Equal("3", Text("SadCustomersLabel"));
-		Assert.True(Shown("GameManager/failPanel"));
+		Assert.Equal(new[] { "3", "3" }, new[] { Text("SadCustomersLabel"), Text("levelFailedSadLabel") });
 		Assert.Contains("Ads: ad shown at placement 1", Printed);
 	}
 }

@@ -320,6 +320,7 @@ public class MenuTests : GameTest
 		Host.Launch("MainMenu", 0);
 		Run("click LevelLoad showStarterScreen");
 		Assert.Contains("Billing: starter_pkg not paid", Run("click LevelLoad buyStarterPkg"));
+		Assert.Contains("No button calls starterPkgPurchased", Run("click LevelLoad starterPkgPurchased"));
 		Assert.Equal(new[] { 0, 0, 0, 0 }, new[] { Balance(Assets.STARTER_PKG_ID), Balance(Assets.COINS_ITEM_ID), Balance(Assets.PAN2_ITEM_ID), Balance(Assets.AUTO_TRASH_ID) });
 		Assert.True(Shown("LevelLoad/starterScreen") && Shown("LevelLoad/packageBtn"));
 		StoreInventory.GiveItem(Assets.NO_ADS_ID, 1);

@@ -1582,7 +1582,7 @@ public	void UpdateCoinsToLabel(){
 		
 		//if mode is endless and player has got 3 or more sad customers then game is over
 		if (isEndlessMode == true) {
-			numberOfsadFaces = Convert.ToInt32 (SadCustomersLabel.text) + (_customer.GetComponent<CharacterScript> ().calledBack ? 1 : 0);
+			numberOfsadFaces = Convert.ToInt32 (SadCustomersLabel.text);
 			if (numberOfsadFaces >= 3) {
 				Debug.Log ("Level failed");
 				ConsoliGSSUtills.showAd (1);

@@ -218,6 +218,7 @@ public class DragAndDropItemCookedExtras : UIDragDropItem
         EventDelegate.Add(tweenScale.onFinished, removeTweenScale);
         tweenScale.animationCurve = new AnimationCurve(new Keyframe(0f, 0f), new Keyframe(0.6f, 1.1f, 1f, 0f), new Keyframe(1f, 1f));
         tweenScale.PlayForward();
+        GetComponent<BoxCollider>().enabled = true;
 
     }
 
