@@ -42,6 +42,18 @@ public class GameplayTests : GameTest
 		return go == null ? null : go.GetComponent<T>();
 	}
 
+	// an item with a height offset, tapped twice (pressed and let go without a drag): how far it moved; no scale tween is left
+	float Tap(string path)
+	{
+		UIDragDropItem item = Item<UIDragDropItem>(path);
+		item.heightOffset = 10;
+		float y = item.transform.localPosition.y;
+		foreach (bool pressed in new[] { true, false, true, false }) item.gameObject.SendMessage("OnPress", pressed);
+		Run("wait 0.5");
+		Assert.Empty(item.gameObject.GetComponents<TweenScale>());
+		return item.transform.localPosition.y - y;
+	}
+
 	// drinks and bakery dragged to each customer who orders them, once a second, until that many are happy
 	void ServeDrinks(int happy)
 	{
@@ -157,6 +169,7 @@ public class GameplayTests : GameTest
 		Run("wait 0.6");
 		Assert.True(egg.isReady && egg.fryEgg.activeSelf && !egg.rawEgg.activeSelf);
 		Assert.NotNull(Host.Find("Pan1/CookedEgg/cookedText"));
+		Assert.Equal(0f, Tap("Pan1/CookedEgg"));
 		Run("wait 5");
 		Assert.True(egg.isBurn && egg.burnEgg.activeSelf && !egg.fryEgg.activeSelf);
 		Assert.Equal("overCookedClip", Sound());
@@ -171,15 +184,20 @@ public class GameplayTests : GameTest
 		Run("drag Pan1/CookedEgg PlateHolder1/Plate", "drag Pan2/Bacon PlateHolder1/Plate", "drag Tomato PlateHolder1/Plate", "wait 1");
 		PlateScript plate = Item<PlateScript>("PlateHolder1/Plate");
 		Assert.Equal(new[] { "egg", "bacon-plate", "tomato" }, plate.items);
+		Assert.Empty(plate.gameObject.GetComponents<TweenScale>());
+		Assert.Equal(0f, Tap("PlateHolder1/Plate"));
 		Assert.True(GM.cookingPans[0].isEmpty && GM.cookingPans[1].isEmpty);
 		Assert.False(GM.plateHolder[0].canUse);
 		Run("click GameManager onEggSelected 0", "click GameManager onBaconSelected 0", "wait 10.5", "drag Pan1/CookedEgg PlateHolder1/Plate");
 		Assert.Equal("invalidMovementClip", Sound());
+		Assert.Equal(0f, Tap("Pan2/Bacon"));
+		GM.cookingPans[1].transform.localPosition = new Vector3(100, 50, 0);
 		Run("drag Broccoli TrashCan");
 		Assert.Equal("invalidMovementClip", Sound());
 		Run("drag Pan2/Bacon PlateHolder1/Plate", "wait 2");
 		Assert.Equal(3, plate.items.Count);
 		Assert.NotNull(Host.Find("Pan1/CookedEgg"));
+		Assert.True(Host.Find("Pan2/Bacon").transform.position == GM.cookingPans[1].transform.position);
 		Assert.Single(Host.Find("Stations").transform.Cast<Transform>(), t => t.name == "Broccoli");
 		Run("drag Pan2/Bacon TrashCan", "wait 1");
 		Assert.True(Host.Find("Pan2/Bacon") == null && GM.cookingPans[1].isEmpty);
@@ -194,6 +212,8 @@ public class GameplayTests : GameTest
 		Run("drag Strawberry panCakes0/PanCake", "drag ChocoSyrup panCakes0/PanCake", "wait 1");
 		Assert.Equal(new[] { "pancake-strawberry", "choco-syrup" }, Item<PanCakeScript>("panCakes0/PanCake").items);
 		Assert.NotNull(Host.Find("panCakes0/PanCake/StrawberryTopping1"));
+		Assert.Empty(Host.Find("panCakes0/PanCake").GetComponents<TweenScale>());
+		Assert.Equal(0f, Tap("ChocoSyrup") + Tap("panCakes1/PanCake"));
 		Assert.NotNull(Host.Find("Stations/ChocoSyrup"));
 		Assert.Empty(Item<PanCakeScript>("panCakes1/PanCake").items);
 	}
@@ -205,6 +225,9 @@ public class GameplayTests : GameTest
 		Assert.Equal(new[] { "egg", "broccoli" }, Cooked(customer).items);
 		Run("drag AppleJuice " + customer.name, "wait 1");
 		Assert.Equal("invalidMovementClip", Sound());
+		Engine.Frame(Host.FrameTime, () => UICamera.Drag(Host.Find("Bakery"), null));
+		Run("wait 1");
+		Assert.Single(Host.Find("Stations").transform.Cast<Transform>(), t => t.name == "Bakery");
 		Run("click GameManager onEggSelected 0", "click GameManager onPlateSelected 0", "wait 5.5");
 		Run("drag Pan1/CookedEgg PlateHolder1/Plate", "drag Broccoli PlateHolder1/Plate", "drag PlateHolder1/Plate " + customer.name, "wait 2");
 		Assert.Empty(customer.customerOrders);
@@ -263,7 +286,7 @@ public class GameplayTests : GameTest
 		Assert.Equal(new[] { "1", "0" }, new[] { Text("happyCustomersLabel"), Text("levelTimeLabel") });
 		Assert.Contains("Customer to come ", Printed);
 		Assert.InRange(GM.ordersDifficulty, 1, 3);
-		Assert.NotEmpty(Customer(1).customerOrders);
+		Assert.NotEmpty(Customer(0).customerOrders);
 		Assert.False(Shown("GameManager/winPanel") || Shown("GameManager/failPanel"));
 	}
 
@@ -280,7 +303,7 @@ public class GameplayTests : GameTest
 		Assert.True(In("GuiAnimScript/pauseMenu") && Shown("GameManager/pauseBackground"));
 		Assert.Contains("Ads: ad shown at placement 3", Printed);
 		Run("click GuiAnimScript resumeBtnPress", "wait 2.1");
-		Assert.False(In("GuiAnimScript/pauseMenu"));
+		Assert.False(In("GuiAnimScript/pauseMenu") || Shown("GameManager/pauseBackground"));
 		Assert.Equal((int.Parse(time) - 2).ToString(), Text("levelTimeLabel"));
 		Assert.True(customer.waitingBar.value < bar);
 		FirstCustomer(1, 1, true);

@@ -51,6 +51,13 @@ public class ScreensTests : GameTest
 		Assert.Equal(0.003f, gm.customerHappinessDecreaseRate);
 		Assert.True(Get<UIButton>("GuiAnimScript/clownBuff").enabled);
 		Assert.Equal(new[] { 0, 0, 0, 0 }, new[] { Balance(Assets.AUTO_TRASH_ID), Balance(Assets.AUTO_SHUTDOWN_ID), Balance(Assets.HAPPINESS_CHARM_ID), Balance(Assets.CLOWN_ID) });
+		// one charm used while the other is on, either way round: once both end, patience drains as before
+		StoreInventory.GiveItem(Assets.HAPPINESS_CHARM_ID, 2);
+		StoreInventory.GiveItem(Assets.CLOWN_ID, 2);
+		Run("click GameManager chefsCharmSelected GuiAnimScript/happinessBuff", "click GameManager happinessCharmSelected GuiAnimScript/clownBuff", "wait 30.5");
+		Assert.Equal(0.003f, gm.customerHappinessDecreaseRate);
+		Run("click GameManager happinessCharmSelected GuiAnimScript/clownBuff", "wait 25", "click GameManager chefsCharmSelected GuiAnimScript/happinessBuff", "wait 10.5");
+		Assert.Equal(0.003f, gm.customerHappinessDecreaseRate);
 		Run("click GameManager happinessCharmSelected GuiAnimScript/clownBuff");
 		Assert.True(Shown("GameManager/miniBuffsPanel"));
 		Assert.Equal(0f, Time.timeScale);

@@ -259,7 +259,7 @@ public class CharacterScript : MonoBehaviour
 					else if(orderDifficulty == 2)
 						randomlySelectDragAndDropItems("orange");
 					else if(orderDifficulty == 3)
-						randomlySelectDragAndDropItems("coffee");
+						randomlySelectDragAndDropItems("bakery");
 				}else if(orderDifficulty == 2)
 				{
 					placePanCakeOrder();
@@ -269,7 +269,7 @@ public class CharacterScript : MonoBehaviour
 					else if(orderDifficulty == 2)
 						randomlySelectDragAndDropItems("orange");
 					else if(orderDifficulty == 3)
-						randomlySelectDragAndDropItems("coffee");
+						randomlySelectDragAndDropItems("bakery");
 				}
 			}
 			else if(orderDifficulty == 3)
@@ -708,7 +708,7 @@ public class CharacterScript : MonoBehaviour
 	IEnumerator checkForOrders()
 	{
 		yield return new WaitForSeconds(0.1f);
-		if(numberOfOrders == 0)
+		if(numberOfOrders == 0 && !valueSet)
 		{
 			happyCallBack();
 			sendCoins(transform);

@@ -29,6 +29,7 @@ public class DragAndDropItemPlate : UIDragDropItem
 
 
 				// ADD TWEEN SCALE
+				Destroy(tweenScale);
 				tweenScale = gameObject.AddComponent<TweenScale>();
 				tweenScale.from = new Vector3(1, 1, 1);
 				tweenScale.to = new Vector3(2f, 2f, 2f);
@@ -47,6 +48,7 @@ public class DragAndDropItemPlate : UIDragDropItem
 			}
 			else if (mPressed && mTouch == UICamera.currentTouch)
 			{
+				transform.localPosition = new Vector3(transform.localPosition.x, transform.localPosition.y - heightOffset, transform.localPosition.z);
 				mPressed = false;
 				mTouch = null;
 			}
@@ -174,6 +176,7 @@ public class DragAndDropItemPlate : UIDragDropItem
 	public void onRecivedSomething()
 	{
 		
+		Destroy(tweenScale);
 		tweenScale = gameObject.AddComponent<TweenScale>();
 		tweenScale.from = new Vector3(1, 1, 1);
 		tweenScale.to = new Vector3(1.2f, 1.2f, 1.2f);

@@ -1159,7 +1159,7 @@ public	void UpdateCoinsToLabel(){
 	void checkAchievementYouArePerfect(){
 		if (PlayerPrefs.GetInt (PlayerPrefsTags.youArePerfectAchievement,0) == 0) {
 			bool achieved = true;
-			for (int i = 0; i < 40 && achieved ; i++) {
+			for (int i = 0; i < 30 && achieved ; i++) {
 				if (PlayerPrefs.GetInt ((i+1)+"completed", 0) != 2) {
 					achieved = false;
 				}
@@ -1263,7 +1263,7 @@ public	void UpdateCoinsToLabel(){
 
 		if (isEndlessMode == false) {
 			StoreInventory.GiveItem (Assets.COINS_ITEM_ID, Convert.ToInt32(instance.coinsLabel.text));
-			ConsoliAds.Instance.LogScreen ("level failed " + (levelNo - 1).ToString ());
+			ConsoliAds.Instance.LogScreen ("level failed " + levelNo.ToString ());
 		} 
 
 		levelFailedHappyLabel.text = happyCustomersLabel.text;
@@ -1334,7 +1334,7 @@ public	void UpdateCoinsToLabel(){
 		}
 
 		//start from the index 0 then increse the value of the index if the panceck unit is not avaiable or active
-		if(_index == 2) {
+		if(_index == 3) {
 			return;
 		}
 		Debug.Log (index + " Pancake index");
@@ -1628,6 +1628,9 @@ public	void UpdateCoinsToLabel(){
 		ordersDifficulty = UnityEngine.Random.Range (1,4);
 		Invoke ("startSendingCustomers", UnityEngine.Random.Range (5, customerDelay));
 		Debug.Log("Customer to come "+ordersDifficulty);
+		yield return new WaitForSeconds(3.1f);
+		customersOnTable.Remove (_customer);
+		NGUITools.Destroy(_customer);
 		}
 	}
 
@@ -1741,7 +1744,7 @@ public	void UpdateCoinsToLabel(){
 		button.GetComponent<UIButton>().enabled = true;
 
 		Destroy (effects);
-		customerHappinessDecreaseRate = time;
+		customerHappinessDecreaseRate += time;
 
 
 	}
@@ -1756,7 +1759,7 @@ public	void UpdateCoinsToLabel(){
 			//show an effect of clown that makes the customers less angry for 30 secs
 			GameObject go1 = NGUITools.AddChild(buffsParent, clownBuff);
 			float time = customerHappinessDecreaseRate;
-			customerHappinessDecreaseRate = .001f;
+			customerHappinessDecreaseRate = time / 3;
 
 			AudioSource.PlayClipAtPoint (clownClip, Vector3.one);
 			StartCoroutine (resumeWaitingTime (go, time));
@@ -1770,7 +1773,7 @@ public	void UpdateCoinsToLabel(){
 
 	IEnumerator resumeWaitingTime(GameObject button, float time) {
 		yield return new WaitForSeconds (30f);
-		customerHappinessDecreaseRate = time;
+		customerHappinessDecreaseRate += time - time / 3;
 		//reset the button to enable users to click on it later
 		button.GetComponent<UIButton>().enabled = true;
 	}

@@ -27,6 +27,7 @@ public class DragAndDropItemPanCake : UIDragDropItem
 				mPressed = true;
 			}
 
+			Destroy (tweenScale);
 			tweenScale = this.gameObject.AddComponent<TweenScale>();
 			tweenScale.from = new Vector3(1f,1f,1f);
 			tweenScale.to = new Vector3(2f,2f,2f);
@@ -38,6 +39,7 @@ public class DragAndDropItemPanCake : UIDragDropItem
 		}
 		else if (mPressed && (mTouch == UICamera.currentTouch))
 		{
+			transform.localPosition = new Vector3(transform.localPosition.x,transform.localPosition.y - heightOffset,transform.localPosition.z);
 			mPressed = false;
 			mTouch = null;
 			return;
@@ -128,6 +130,7 @@ public class DragAndDropItemPanCake : UIDragDropItem
 	}
 
 	public void onRecivedSomething(){
+		Destroy (tweenScale);
 		tweenScale = this.gameObject.AddComponent<TweenScale>();
 		tweenScale.from = new Vector3(1f,1f,1f);
 		tweenScale.to = new Vector3(1.2f,1.2f,1.2f);

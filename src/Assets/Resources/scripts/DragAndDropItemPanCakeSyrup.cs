@@ -14,6 +14,7 @@ public class DragAndDropItemPanCakeSyrup : UIDragDropItem
 		
 
 		if (!isPressed && mPressed && !isDragging){
+			Destroy (tweenScale);
 			tweenScale = this.gameObject.AddComponent<TweenScale>();
 			tweenScale.from = new Vector3(2f,2f,2f);
 			tweenScale.to = new Vector3(1f,1f,1f);
@@ -31,6 +32,7 @@ public class DragAndDropItemPanCakeSyrup : UIDragDropItem
 				mDragStartTime = RealTime.time + pressAndHoldDelay;
 				mPressed = true;
 			}
+			Destroy (tweenScale);
 			tweenScale = this.gameObject.AddComponent<TweenScale>();
 			tweenScale.from = new Vector3(1f,1f,1f);
 			tweenScale.to = new Vector3(2f,2f,2f);

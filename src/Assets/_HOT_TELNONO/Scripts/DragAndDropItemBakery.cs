@@ -50,6 +50,10 @@ public class DragAndDropItemBakery : UIDragDropItem
                 returnToPostion();
             }
         }
+        else
+        {
+            returnToPostion();
+        }
     }
 
     private void returnToPostion()

@@ -13,7 +13,7 @@ public class DragAndDropItemCooked : UIDragDropItem
         if (!cookedScript.isReady)
             return;
 
-        transform.localPosition = new Vector3(transform.localPosition.x, transform.localPosition.y + heightOffset, transform.localPosition.z);
+        transform.localPosition = new Vector3(transform.localPosition.x, transform.localPosition.y + (isPressed ? heightOffset : -heightOffset), transform.localPosition.z);
 
         Debug.Log("OnPress");
         if (!interactable || UICamera.currentTouchID == -2 || UICamera.currentTouchID == -3) return;
@@ -30,6 +30,7 @@ public class DragAndDropItemCooked : UIDragDropItem
 
             if (transform.localScale != new Vector3(2f, 2f, 2f))
             {
+                Destroy(tweenScale);
                 tweenScale = gameObject.AddComponent<TweenScale>();
                 tweenScale.from = new Vector3(1f, 1f, 1f);
                 tweenScale.to = new Vector3(2f, 2f, 2f);

@@ -22,7 +22,7 @@ public class DragAndDropItemCookedExtras : UIDragDropItem
             if (!cookedScript.isReady)
                 return;
 
-            transform.localPosition = new Vector3(transform.localPosition.x, transform.localPosition.y + heightOffset, transform.localPosition.z);
+            transform.localPosition = new Vector3(transform.localPosition.x, transform.localPosition.y + (isPressed ? heightOffset : -heightOffset), transform.localPosition.z);
 
             Debug.Log("OnPress");
             if (!interactable || UICamera.currentTouchID == -2 || UICamera.currentTouchID == -3) return;
@@ -39,6 +39,7 @@ public class DragAndDropItemCookedExtras : UIDragDropItem
 
                 if (transform.localScale != new Vector3(2f, 2f, 2f))
                 {
+                    Destroy(tweenScale);
                     tweenScale = gameObject.AddComponent<TweenScale>();
                     tweenScale.from = new Vector3(1f, 1f, 1f);
                     tweenScale.to = new Vector3(2f, 2f, 2f);
@@ -194,12 +195,12 @@ public class DragAndDropItemCookedExtras : UIDragDropItem
         GameManager.instance.runInvalid();
         Debug.Log(name + "returning");
         tweenPostion = gameObject.AddComponent<TweenPosition>();
-        tweenPostion.worldSpace = false;
+        tweenPostion.worldSpace = transform.tag == Tags.Bacon;
         if (transform.tag == Tags.Sandwich)
             tweenPostion.to = GameManager.instance.sandwichPosition.localPosition;
         else if (transform.tag == Tags.Bacon)
             tweenPostion.to = lastUsedPan.transform.position;
-        tweenPostion.from = transform.localPosition;
+        tweenPostion.from = tweenPostion.worldSpace ? transform.position : transform.localPosition;
         tweenPostion.duration = 0.5f;
         tweenPostion.animationCurve = new AnimationCurve(new Keyframe(0f, 0f), new Keyframe(0.6f, 1.1f, 1f, 0f), new Keyframe(1f, 1f));
         EventDelegate.Add(tweenPostion.onFinished, onCompleteWrong);

@@ -83,7 +83,7 @@ public class GuiAnimScript : MonoBehaviour
 		{
 				StartCoroutine (hidePauseMenu ());
 				Time.timeScale = 1;
-				GameManager.instance.pauseBackground.SetActive (true);
+				GameManager.instance.pauseBackground.SetActive (false);
 		}
 
 		IEnumerator showPauseMenu ()
@@ -339,7 +339,7 @@ public class GuiAnimScript : MonoBehaviour
 						star2.MoveIn (eGUIMove.Self);
 						PlayerPrefs.SetInt (GameManager.instance.levelNo + "stars", 2);
 						if (GameManager.instance.levelNo == 2) {
-								GameManager.instance.bonusLabel.text = (1500 - coins).ToString ();
+								GameManager.instance.bonusLabel.text = (700 - coins).ToString ();
 								StoreInventory.GiveItem (Assets.COINS_ITEM_ID, 700 - coins);
 								coinsEarned (700 - coins);
 
