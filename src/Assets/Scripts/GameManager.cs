@@ -306,8 +306,6 @@ public class GameManager : MonoBehaviour {
 		}
 	}
 
-	private TweenScale tweenScale;
-
 	private int levelads = 0;
 	public int  numberOfsadFaces = 0;
 	string achievement;
@@ -757,10 +755,10 @@ public class GameManager : MonoBehaviour {
 		gamePlayStopCookingLabel.text = buffQuantityValueStop ;
 
 
-		string Clown = StoreInventory.GetItemBalance(Assets.CLOWN_ID).ToString(); 
-		happinessBuff.text = Clown; 
-		showBuffsClownLabel.text = Clown;
-		gamePlayClownLabel.text = Clown ;
+		string buffQuantityValueClown = StoreInventory.GetItemBalance(Assets.CLOWN_ID).ToString(); 
+		happinessBuff.text = buffQuantityValueClown; 
+		showBuffsClownLabel.text = buffQuantityValueClown;
+		gamePlayClownLabel.text = buffQuantityValueClown ;
 
 		string buffQuantityValueHappiness = StoreInventory.GetItemBalance(Assets.HAPPINESS_CHARM_ID).ToString(); 
 		cooksCharm.text = buffQuantityValueHappiness; 
@@ -1520,7 +1518,6 @@ public	void UpdateCoinsToLabel(){
 				tween.to = customerHolder [i].transform.localPosition;
 				tween.duration = delay;
 
-				GameObject body = _customer.GetComponent<CharacterScript> ().body;
 				EventDelegate eventDelegate = new EventDelegate (this, "onCustomerReachedDestination");
 				eventDelegate.parameters [0].value = _customer;
 				EventDelegate.Add (tween.onFinished, eventDelegate);
@@ -1724,12 +1721,12 @@ public	void UpdateCoinsToLabel(){
 
 			AudioSource.PlayClipAtPoint (ChefsCharmClip, Vector3.one);
 			//stop the happiness decrease while the charm lasts
-			float time = customerHappinessDecreaseRate;
+			float rate = customerHappinessDecreaseRate;
 			customerHappinessDecreaseRate = 0;
-			GameObject go1 = Instantiate (chefsBuff) as GameObject;
-			go1.transform.parent = chefsBuffPanel.transform;
-			go1.transform.localPosition = new Vector3 (0, 0, 10);
-			StartCoroutine (resumeChefsCharm (go, go1, time));
+			GameObject effects = Instantiate (chefsBuff);
+			effects.transform.parent = chefsBuffPanel.transform;
+			effects.transform.localPosition = new Vector3 (0, 0, 10);
+			StartCoroutine (resumeChefsCharm (go, effects, rate));
 
 			ConsoliAds.Instance.LogScreen("Chefs Charm Used "+instance.levelNo);
 		}else {
@@ -1737,14 +1734,14 @@ public	void UpdateCoinsToLabel(){
 		}
 	}
 
-	IEnumerator resumeChefsCharm(GameObject button, GameObject effects, float time) {
+	IEnumerator resumeChefsCharm(GameObject button, GameObject effects, float rate) {
 		yield return new WaitForSeconds (10f);
 
 		//reset button to enable users to click on it later
 		button.GetComponent<UIButton>().enabled = true;
 
 		Destroy (effects);
-		customerHappinessDecreaseRate += time;
+		customerHappinessDecreaseRate += rate;
 
 
 	}
@@ -1757,23 +1754,23 @@ public	void UpdateCoinsToLabel(){
 			go.GetComponent<UIButton>().enabled = false;
 
 			//show an effect of clown that makes the customers less angry for 30 secs
-			GameObject go1 = NGUITools.AddChild(buffsParent, clownBuff);
-			float time = customerHappinessDecreaseRate;
-			customerHappinessDecreaseRate = time / 3;
+			GameObject effects = NGUITools.AddChild(buffsParent, clownBuff);
+			float rate = customerHappinessDecreaseRate;
+			customerHappinessDecreaseRate = rate / 3;
 
 			AudioSource.PlayClipAtPoint (clownClip, Vector3.one);
-			StartCoroutine (resumeWaitingTime (go, time));
+			StartCoroutine (resumeWaitingTime (go, rate));
 
 			ConsoliAds.Instance.LogScreen("Happiness Charm Used "+instance.levelNo);
-			Destroy (go1, 1.5f);
+			Destroy (effects, 1.5f);
 		}else{
 			showBuffs ();
 		}
 	}
 
-	IEnumerator resumeWaitingTime(GameObject button, float time) {
+	IEnumerator resumeWaitingTime(GameObject button, float rate) {
 		yield return new WaitForSeconds (30f);
-		customerHappinessDecreaseRate += time - time / 3;
+		customerHappinessDecreaseRate += rate - rate / 3;
 		//reset the button to enable users to click on it later
 		button.GetComponent<UIButton>().enabled = true;
 	}
@@ -1866,9 +1863,6 @@ public	void UpdateCoinsToLabel(){
 		}
 		purchasePanPanel.SetActive(true);
 
-		int tut3done = PlayerPrefs.GetInt("tut3complete",0);
-		int tut1done = PlayerPrefs.GetInt("tut1complete",0);
-		int tut2done = PlayerPrefs.GetInt("tut2complete",0);
 		tutStoveUnlockPanel.SetActive(false);
 		if( PlayerPrefs.GetInt("tut4acomplete",0)==0 && instance.levelNo==3 ){
 			tutorial4aPanel.SetActive (true);
