@@ -4,14 +4,14 @@ public class DragAndDropItemAppleDrink : UIDragDropItem
 {
     TweenPosition tweenPostion;
 
-    protected override void OnPress(bool mPressed)
+    protected override void OnPress(bool isPressed)
     {
         
-        if (mPressed)
+        if (isPressed)
         {
             AudioSource.PlayClipAtPoint(GameManager.instance.pickUpClip, transform.position);    
         }
-        base.OnPress(mPressed);
+        base.OnPress(isPressed);
     }
 
     protected override void OnDragDropRelease(GameObject surface)

@@ -5,15 +5,15 @@ public class DragAndDropItemBakery : UIDragDropItem
     TweenPosition tweenPostion;
     TweenScale tweenScale;
 
-    protected override void OnPress(bool mPressed)
+    protected override void OnPress(bool isPressed)
     {
 
-        if (mPressed)
+        if (isPressed)
         {
             AudioSource.PlayClipAtPoint(GameManager.instance.pickUpClip, transform.position);
             OnDragDropMove(new Vector2(1, 1));
         }
-        base.OnPress(mPressed);
+        base.OnPress(isPressed);
     }
 
     void Update()

@@ -33,10 +33,10 @@ public class DragAndDropItemCookedVeggies : UIDragDropItem
 					}
 
 
-					GameObject extraSyrup = NGUITools.AddChild(cs.gameObject, extra);
-					extraSyrup.transform.localScale = cs.transform.localScale;
+					GameObject extraVeggie = NGUITools.AddChild(cs.gameObject, extra);
+					extraVeggie.transform.localScale = cs.transform.localScale;
 					AudioSource.PlayClipAtPoint(GameManager.instance.popClip, Vector3.one);
-					Transform t = extraSyrup.transform;
+					Transform t = extraVeggie.transform;
 					t.localPosition = new Vector3(.99f, -5, 0f);
 					cs.GetComponent<DragAndDropItemPlate>().onRecivedSomething();
 					cs.GetComponent<PlateScript>().items.Add(transform.tag);

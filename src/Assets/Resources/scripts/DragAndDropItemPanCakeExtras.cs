@@ -36,11 +36,11 @@ public class DragAndDropItemPanCakeExtras : UIDragDropItem
             }
         }
 	}
-	protected override void OnPress(bool mPressed){
-		if(mPressed){
+	protected override void OnPress(bool isPressed){
+		if(isPressed){
 			AudioSource.PlayClipAtPoint(GameManager.instance.pickUpClip, this.transform.position);
 		}
-		base.OnPress(mPressed);
+		base.OnPress(isPressed);
 	}
 	protected override void OnDragDropRelease(GameObject surface)
 	{
@@ -72,18 +72,18 @@ public class DragAndDropItemPanCakeExtras : UIDragDropItem
 						}
 						
 							AudioSource.PlayClipAtPoint(GameManager.instance.pickUpClip, this.transform.position);
-						GameObject extraSyrup = null;
+						GameObject extraTopping = null;
 						
 						if(GameManager.instance.levelNo>0 && GameManager.instance.levelNo<11){
-							extraSyrup = NGUITools.AddChild(cs.gameObject, extra);
+							extraTopping = NGUITools.AddChild(cs.gameObject, extra);
 						}else if(GameManager.instance.levelNo>10 && GameManager.instance.levelNo<21){
-							extraSyrup = NGUITools.AddChild(cs.gameObject, extra1);
+							extraTopping = NGUITools.AddChild(cs.gameObject, extra1);
 						}else if(GameManager.instance.levelNo>20 && GameManager.instance.levelNo<31){
-							extraSyrup = NGUITools.AddChild(cs.gameObject, extra2);
+							extraTopping = NGUITools.AddChild(cs.gameObject, extra2);
 						}
-						cs.GetComponent<PanCakeScript>().items.Add(extraSyrup.GetComponent<UISprite>().spriteName);
-						extraSyrup.transform.localScale = cs.transform.localScale;
-						Transform t = extraSyrup.transform;
+						cs.GetComponent<PanCakeScript>().items.Add(extraTopping.GetComponent<UISprite>().spriteName);
+						extraTopping.transform.localScale = cs.transform.localScale;
+						Transform t = extraTopping.transform;
 						t.localPosition = new Vector3(0f, 0f, 0f);
 						cs.GetComponent<DragAndDropItemPanCake>().onRecivedSomething();
 						if (GameManager.instance.levelNo == 2) {
