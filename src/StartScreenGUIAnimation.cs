@@ -404,7 +404,7 @@ public class StartScreenGUIAnimation : MonoBehaviour {
 
 	public void onPlayPressed()
 	{
-        PlayerPrefs.SetInt("EndlessModeGame", 0);
+        PlayerPrefs.SetInt(GameManager.endlessMode, 0);
 		StartCoroutine(LoadLevelSelectionUi());
         if (!GooglePlayCenterWrapper.isSignedIn())
         {
@@ -415,7 +415,7 @@ public class StartScreenGUIAnimation : MonoBehaviour {
 
 	public void onEndlessButtonPressed()
 	{
-		PlayerPrefs.SetInt("EndlessModeGame", 1);
+		PlayerPrefs.SetInt(GameManager.endlessMode, 1);
 		PlayerPrefs.SetInt("load",1);
         if (!GooglePlayCenterWrapper.isSignedIn())
         {

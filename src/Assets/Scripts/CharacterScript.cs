@@ -778,7 +778,7 @@ public class CharacterScript : MonoBehaviour
 
 		int i = System.Convert.ToInt32(GameManager.instance.happyCustomersLabel.text);
 		i++;
-		GameManager.instance.happyCustomersLabel.text = i++.ToString();
+		GameManager.instance.happyCustomersLabel.text = i.ToString();
 	}
 
 	void onSadReached()

@@ -57,7 +57,7 @@ public class GuiAnimScript : MonoBehaviour
 		public GameObject targetScreen;
 		void Start ()
 		{
-				if(PlayerPrefs.GetInt("EndlessModeGame",0)==1){
+				if(PlayerPrefs.GetInt(GameManager.endlessMode,0)==1){
 						StartCoroutine(MoveInPrimaryButtons());
 				}else{
 						targetScreen.SetActive(true);
